@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class UnbreakableWallDamageBoundary : MonoBehaviour
+{
+    void OnTriggerStay(Collider other)
+    {
+
+        if (other.CompareTag("Player"))
+        {
+            PlayerController player = other.GetComponent<PlayerController>();
+            player.setCurrentHealth((int)Mathf.Round(player.getCurrentHealth() - 1));
+            player.setLastDamagedBy("Fire");
+        }
+    }
+
+}

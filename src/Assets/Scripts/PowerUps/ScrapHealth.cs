@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ScrapHealth : MonoBehaviour
+{
+    public ScrapHealthPickup scrapHealthPickup;
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ScrapSpeedPickup : TemporaryPickupController
+{
+    public int maxSpeedIncrease;
+    public int currentSpeedIncrease;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        maxSpeedIncrease = 2;
+        currentSpeedIncrease = 1;
+        lifeTime = 5f;
+    }
+}
