@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// the repeater's round: flies like the minigun's
+public class MachineGunShotController : MiniGunShotController
+{
+}
