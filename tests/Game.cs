@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -58,6 +60,50 @@ static class Game
     public static int count<T>() where T : Component
     {
         return UnityEngine.Object.FindObjectsOfType<T>().Length;
+    }
+
+    // the objects of a type that were not seen before
+    public static T[] fresh<T>(HashSet<T> seen) where T : Component
+    {
+        return UnityEngine.Object.FindObjectsOfType<T>().Where(seen.Add).ToArray();
+    }
+
+    public static T load<T>(string path) where T : UnityEngine.Object
+    {
+        return Build.load<T>(path);
+    }
+
+    // a bot of the prefab, standing still
+    public static BotController bot(string path, Vector3 position)
+    {
+        BotController bot = UnityEngine.Object.Instantiate(load<GameObject>(path).GetComponent<BotController>(), position, Quaternion.identity);
+        Engine.Frame();
+        bot.agent.speed = 0;
+        return bot;
+    }
+
+    // an enemy turret as a level designer puts one together, sunk below the floor
+    public static EnemyTurretController turret(Vector3 position)
+    {
+        EnemyTurretController turret = box<EnemyTurretController>("Turret", position);
+        Build.mortal(turret);
+        turret.boundary = Build.boundary(turret.transform, 16);
+        turret.healthBar = Build.healthBar(turret.transform);
+        GameObject gun = Build.child(turret.transform, "Gun", Vector3.zero);
+        turret.gunController = gun.AddComponent<TurretGunController>();
+        turret.gunController.firePoint = Build.child(gun.transform, "FirePoint", new Vector3(0, 0, 0.8f)).transform;
+        turret.gunController.weaponName = Build.text(turret.transform, "WeaponName");
+        return turret;
+    }
+
+    public static SpinTurretController spinTurret(Vector3 position)
+    {
+        SpinTurretController turret = box<SpinTurretController>("SpinTurret", position);
+        Build.mortal(turret);
+        turret.healthBar = Build.healthBar(turret.transform);
+        GameObject gun = Build.child(turret.transform, "Gun", Vector3.zero);
+        gun.AddComponent<SpinTurretGunController>().firePoint = Build.child(gun.transform, "FirePoint", new Vector3(0, 0, 0.8f)).transform;
+        return turret;
     }
 
     // a box in the scene with a script on it
