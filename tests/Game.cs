@@ -102,7 +102,7 @@ static class Game
         Build.mortal(turret);
         turret.healthBar = Build.healthBar(turret.transform);
         GameObject gun = Build.child(turret.transform, "Gun", Vector3.zero);
-        gun.AddComponent<SpinTurretGunController>().firePoint = Build.child(gun.transform, "FirePoint", new Vector3(0, 0, 0.8f)).transform;
+        gun.AddComponent<SpinTurretGunController>().firePoint = Build.child(gun.transform, "FirePoint", new Vector3(0, 0, 1)).transform;
         return turret;
     }
 

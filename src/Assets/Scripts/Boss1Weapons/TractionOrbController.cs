@@ -29,7 +29,7 @@ public class TractionOrbController : MonoBehaviour
             Vector2 robotPos = new Vector2(transform.position.x, transform.position.z);
 
             //move the player towards the robot, and also in the XZ plane
-            rb.AddForce(new Vector3(robotPos.x, 0, robotPos.y) - new Vector3(playerPos.x, 0, playerPos.y) * 0.05f, ForceMode.VelocityChange);
+            rb.AddForce((new Vector3(robotPos.x, 0, robotPos.y) - new Vector3(playerPos.x, 0, playerPos.y)) * 0.05f, ForceMode.VelocityChange);
         }
 
         if (bot != null)
@@ -41,7 +41,7 @@ public class TractionOrbController : MonoBehaviour
             Vector2 robotPos = new Vector2(transform.position.x, transform.position.z);
 
             //move the player towards the robot, and also in the XZ plane
-            rbBot.AddForce(new Vector3(robotPos.x, 0, robotPos.y) - new Vector3(botPos.x, 0, botPos.y) * 0.1f, ForceMode.VelocityChange);
+            rbBot.AddForce((new Vector3(robotPos.x, 0, robotPos.y) - new Vector3(botPos.x, 0, botPos.y)) * 0.1f, ForceMode.VelocityChange);
         }
     }
 }

@@ -11,5 +11,8 @@ public class ScrapSpeedPickup : TemporaryPickupController
         maxSpeedIncrease = 2;
         currentSpeedIncrease = 1;
         lifeTime = 5f;
+        currentLifetime = lifeTime;
+        m = GetComponent<Renderer>().material;
+        originalColor = m.color;
     }
 }
