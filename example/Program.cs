@@ -7,7 +7,7 @@ using TMPro;
 // the start: loads the arena, then reads a command a line and runs frames
 //   <Action> [x y]    performs an input action (Move and Aim take x y)
 //   release <Action>  cancels it
-//   wait <seconds>    runs frames, then tells what the HUD and the mechs show
+//   wait <seconds>    runs frames, then tells what the HUD, the mechs and the rounds show
 public static class Program
 {
     static readonly string[] actions = { "Move", "Aim", "Shoot", "Boost", "ChangeWeapon", "GodMode", "ChangeLevel" };
@@ -64,13 +64,14 @@ public static class Program
         Console.WriteLine("t = " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + " s");
         foreach (TextMeshProUGUI text in UnityEngine.Object.FindObjectsOfType<TextMeshProUGUI>())
             if (!string.IsNullOrEmpty(text.text) && shown(text.transform)) Console.WriteLine("  " + text.text);
-        GameObject player = GameObject.FindGameObjectWithTag("Player");
-        if (player != null) Console.WriteLine("  Player at " + player.transform.position + ", health " + player.GetComponent<PlayerController>().getCurrentHealth());
+        PlayerController player = GameObject.FindGameObjectWithTag("Player")?.GetComponent<PlayerController>();
+        if (player != null) Console.WriteLine("  Player at " + player.transform.position + " facing " + Math.Round(player.transform.eulerAngles.y) + ", gun at " + Math.Round(player.gunController.transform.eulerAngles.y) + ", health " + player.getCurrentHealth());
         foreach (GameObject bot in GameObject.FindGameObjectsWithTag("Bot"))
         {
             BotController controller = bot.GetComponent<BotController>();
             Console.WriteLine("  " + controller.gunController.activeWeapon.getWeaponName() + " Bot at " + bot.transform.position + ", health " + controller.getCurrentHealth());
         }
+        Console.WriteLine("  rounds in flight: " + UnityEngine.Object.FindObjectsOfType<BulletController>().Length);
     }
 
     // not under a canvas that is off

@@ -27,7 +27,7 @@ public class FoeTests
         Build.box("Pad", "BottomTeleporter", null, pad, Vector3.one, true, true);
         player.transform.position = new Vector3(8, 6, 0);
         Game.run(0.1f);
-        Assert.All(bots, b => Assert.True(b.seekingTeleporter && b.teleporterPosition == pad));
+        Assert.All(bots, b => Assert.True(b.seekingTeleporter && b.teleporterPosition == pad && b.gunController.targetPlayer == null));
 
         player.gameObject.SetActive(false);
         Game.run(3);
