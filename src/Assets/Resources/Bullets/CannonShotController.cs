@@ -1,25 +1,12 @@
 using UnityEngine;
 
-public class CannonShotController : BulletController
+// flies like the minigun's round; where it ends, it explodes
+public class CannonShotController : MiniGunShotController
 {
     public int explosionDamage = 25;
     private int explosionRadius;
 
-    // Start is called before the first frame update
-    void Start()
-    {
-        rb = GetComponent<Rigidbody>();
-        destroyOnCollision = true;
-        m = this.GetComponent<Renderer>().material;
-        m.color = bulletColor;
-    }
-
-    void FixedUpdate()
-    {
-        rb.velocity = transform.forward * getBulletSpeed();
-    }
-
-    // explodes where the shot ends, hurting all but the owner's side
+    // hurts all but the owner's side within the radius
     void OnDestroy()
     {
         foreach (Collider hit in Physics.OverlapSphere(transform.position, explosionRadius))
