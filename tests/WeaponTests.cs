@@ -270,7 +270,7 @@ public class WeaponTests
         MachineGunShotController bullet = Game.controller.loader.bullet;
         EnemyTurretController turret = Game.turret(new Vector3(-15, 1.5f, 15));
         ActiveObject[] targets = { Game.box<BreakableWallController>("BreakableWall", new Vector3(5, 1, 5)), turret, Game.spinTurret(new Vector3(5, 1, -5)), Game.bot(repeaterBot, new Vector3(-15, 0.5f, -15)), player };
-        string[] own = { null, "Turret", null, "Bot", "Player" };
+        string[] own = { null, "Turret", "Spin Turret", "Bot", "Player" };
         Game.run(0.1f);
         for (int i = 0; i < targets.Length; i++)
             if (own[i] != null) Game.round(bullet, targets[i].transform.position, 0, own[i], 10);

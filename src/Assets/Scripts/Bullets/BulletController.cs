@@ -57,7 +57,7 @@ public class BulletController : MonoBehaviour
         }
         else if (other.CompareTag("SpinTurret"))
         {
-            if (bulletOwner != "SpinTurret")
+            if (bulletOwner != "Spin Turret")
             {
                 SpinTurretController turret = other.GetComponent<SpinTurretController>();
                 turret.setCurrentHealth(turret.getCurrentHealth() - this.getBulletDamage());
