@@ -68,15 +68,10 @@ static class Game
         return UnityEngine.Object.FindObjectsOfType<T>().Where(seen.Add).ToArray();
     }
 
-    public static T load<T>(string path) where T : UnityEngine.Object
-    {
-        return Build.load<T>(path);
-    }
-
     // a bot of the prefab, standing still
     public static BotController bot(string path, Vector3 position)
     {
-        BotController bot = UnityEngine.Object.Instantiate(load<GameObject>(path).GetComponent<BotController>(), position, Quaternion.identity);
+        BotController bot = UnityEngine.Object.Instantiate(Build.load<GameObject>(path).GetComponent<BotController>(), position, Quaternion.identity);
         Engine.Frame();
         bot.agent.speed = 0;
         return bot;
