@@ -79,7 +79,7 @@ public static class Build
         round<RailgunShotController>("Prefabs/bullets/RailGunShot");
         round<ShotgunShotController>("Prefabs/bullets/ShotgunShot");
         round<CannonShotController>("Prefabs/bullets/CannonShot");
-        body(prefab("Prefabs/bullets/Mine", "Untagged"), 0.5f, false).AddComponent<MineController>();
+        body(prefab("Prefabs/bullets/Mine", "Untagged"), 0.5f, false).AddComponent<MineController>().GetComponent<Rigidbody>().useGravity = true;
         body(prefab("Prefabs/bullets/cluster_bomb", "Untagged"), 0.4f, false).AddComponent<ClusterBombController>().GetComponent<Rigidbody>().useGravity = true;
         GameObject shield = body(prefab("Prefabs/bullets/PushBackShot", "Untagged"), 1, true);
         shield.transform.localScale = new Vector3(1, 1, 0.3f);
@@ -91,6 +91,7 @@ public static class Build
         prefab("Prefabs/ActiveObjectSpawner", "Untagged").AddComponent<ActiveObjectSpawner>();
 
         GameObject proximityMine = body(prefab("Prefabs/Hazards/ProximityMine", "Untagged"), 0.5f, false);
+        proximityMine.GetComponent<Rigidbody>().useGravity = true;
         ProximityMineController mine = proximityMine.AddComponent<ProximityMineController>();
         mine.cluster = load<MachineGunShotController>("Prefabs/bullets/MachineGunShot");
         mine.boundary = boundary(proximityMine.transform, 8);

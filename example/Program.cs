@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.InputSystem;
 using TMPro;
 
-// the start: loads the arena, then reads a command a line and runs frames
+// the start: loads the arena and runs its first frame, then reads a command a line and runs frames
 //   <Action> [x y]    performs an input action (Move and Aim take x y)
 //   release <Action>  cancels it
 //   wait <seconds>    runs frames, then tells what the HUD, the mechs and the rounds show
@@ -15,6 +15,7 @@ public static class Program
     public static void Main()
     {
         Arena.start();
+        Engine.Frame();
         string line;
         while ((line = Console.ReadLine()) != null)
         {

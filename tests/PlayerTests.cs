@@ -37,6 +37,14 @@ public class PlayerTests
         float x = player.transform.position.x;
         Game.run(0.5f);
         Assert.Equal(x, player.transform.position.x);
+
+        // a wall stops it inside the arena
+        InputAction.Perform("Move", new Vector2(0, 1));
+        Game.run(4);
+        Game.near(19.5f, player.transform.position.z, 0.001f);
+        InputAction.Cancel("Move");
+        Game.run(0.5f);
+        Game.near(19.5f, player.transform.position.z, 0.001f);
     }
 
     [Fact]

@@ -124,11 +124,13 @@ public class WeaponTests
         player.transform.position = new Vector3(-15, 0.5f, 0);
         Game.run(1);
         Assert.True(mine != null);
+        Game.near(0.25f, mine.transform.position.y, 0.01f);
         HashSet<MachineGunShotController> seen = new HashSet<MachineGunShotController>(Object.FindObjectsOfType<MachineGunShotController>());
-        Game.bot(repeaterBot, mine.transform.position + new Vector3(2, -0.3f, 0));
-        Game.run(0.1f);
+        BotController bot = Game.bot(repeaterBot, new Vector3(mine.transform.position.x + 2, 0.5f, mine.transform.position.z));
+        Game.run(0.2f);
         Assert.True(mine == null);
-        Assert.Equal(18, Game.fresh(seen).Count(r => r.getBulletDamage() == 25));
+        Assert.Equal(16, Game.fresh(seen).Count(r => r.getBulletDamage() == 25));
+        Assert.Equal(80 - 2 * 25, bot.getCurrentHealth());
     }
 
     [Fact]

@@ -176,6 +176,8 @@ public class WorldTests
         x = player.transform.position.x;
         Game.run(0.02f);
         Assert.True(player.transform.position.x < x);
+        Game.run(0.1f);
+        Assert.True(player.transform.position.x <= 2);
     }
 
     [Fact]
