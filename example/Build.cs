@@ -79,8 +79,8 @@ public static class Build
         round<RailgunShotController>("Prefabs/bullets/RailGunShot");
         round<ShotgunShotController>("Prefabs/bullets/ShotgunShot");
         round<CannonShotController>("Prefabs/bullets/CannonShot");
-        body(prefab("Prefabs/bullets/Mine", "Untagged"), 0.5f, false).AddComponent<MineController>().GetComponent<Rigidbody>().useGravity = true;
-        body(prefab("Prefabs/bullets/cluster_bomb", "Untagged"), 0.4f, false).AddComponent<ClusterBombController>().GetComponent<Rigidbody>().useGravity = true;
+        body(prefab("Prefabs/bullets/Mine", "Untagged"), 0.5f, false, true).AddComponent<MineController>();
+        body(prefab("Prefabs/bullets/cluster_bomb", "Untagged"), 0.4f, false, true).AddComponent<ClusterBombController>();
         GameObject shield = body(prefab("Prefabs/bullets/PushBackShot", "Untagged"), 1, true);
         shield.transform.localScale = new Vector3(1, 1, 0.3f);
         shield.AddComponent<PushBackShotController>();
@@ -90,8 +90,7 @@ public static class Build
         particle.AddComponent<GenericParticle>();
         prefab("Prefabs/ActiveObjectSpawner", "Untagged").AddComponent<ActiveObjectSpawner>();
 
-        GameObject proximityMine = body(prefab("Prefabs/Hazards/ProximityMine", "Untagged"), 0.5f, false);
-        proximityMine.GetComponent<Rigidbody>().useGravity = true;
+        GameObject proximityMine = body(prefab("Prefabs/Hazards/ProximityMine", "Untagged"), 0.5f, false, true);
         ProximityMineController mine = proximityMine.AddComponent<ProximityMineController>();
         mine.cluster = load<MachineGunShotController>("Prefabs/bullets/MachineGunShot");
         mine.boundary = boundary(proximityMine.transform, 8);
@@ -114,13 +113,13 @@ public static class Build
         return (T)Resources.Load(path, typeof(T));
     }
 
-    // a box with a rigidbody
-    static GameObject body(GameObject go, float size, bool trigger)
+    // a box with a rigidbody, which falls when asked
+    static GameObject body(GameObject go, float size, bool trigger, bool falls = false)
     {
         go.transform.localScale = Vector3.one * size;
         go.AddComponent<Renderer>();
         go.AddComponent<Collider>().isTrigger = trigger;
-        go.AddComponent<Rigidbody>();
+        go.AddComponent<Rigidbody>().useGravity = falls;
         return go;
     }
 
