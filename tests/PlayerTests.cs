@@ -15,11 +15,16 @@ public class PlayerTests
         foreach (FieldInfo field in typeof(PrefabLoader).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
             Assert.True((UnityEngine.Object)field.GetValue(loader) != null, field.Name);
         GameObject[] points = GameObject.FindGameObjectsWithTag("RespawnPoint");
-        GameObject[] mechs = GameObject.FindGameObjectsWithTag("Bot").Append(Game.player.gameObject).ToArray();
-        int[] taken = mechs.Select(m => Array.FindIndex(points, p => Vector3.Distance(p.transform.position, m.transform.position) < 0.5f)).ToArray();
-        Assert.Equal(4, taken.Where(i => i >= 0).Distinct().Count());
+        Func<int> taken = () => GameObject.FindGameObjectsWithTag("Bot").Append(Game.player.gameObject)
+            .Select(m => Array.FindIndex(points, p => Vector3.Distance(p.transform.position, m.transform.position) < 0.5f)).Where(i => i >= 0).Distinct().Count();
+        Assert.Equal(4, taken());
         Assert.Equal("Bots Destroyed: 0", Game.controller.scoreManager.scoreText.text);
         Assert.Equal("Current Time: 0", Game.controller.gameManagerTimer.textCurrentTime.text);
+
+        // more mechs than points: every point is taken, then they share
+        GameObject.FindGameObjectWithTag("SpawnManager").GetComponent<ObjectSpawner>().spawnInitialBots(2);
+        Assert.Equal(8, GameObject.FindGameObjectsWithTag("Bot").Length);
+        Assert.Equal(8, taken());
     }
 
     [Fact]
@@ -152,6 +157,15 @@ public class PlayerTests
         Assert.False(back.canPlayerBeDamaged());
         Game.run(0.6f);
         Assert.True(back.canPlayerBeDamaged());
+
+        // with someone near every respawn point, it returns all the same
+        GameObject[] points = GameObject.FindGameObjectsWithTag("RespawnPoint");
+        foreach (GameObject point in points.Skip(1)) point.SetActive(false);
+        back.transform.position = points[0].transform.position;
+        Game.run(0.1f);
+        back.setCurrentHealth(0);
+        Game.run(2.1f);
+        Game.near(0, Vector3.Distance(points[0].transform.position, Game.player.transform.position));
     }
 
     [Fact]

@@ -131,6 +131,13 @@ public class WeaponTests
         Assert.True(mine == null);
         Assert.Equal(16, Game.fresh(seen).Count(r => r.getBulletDamage() == 25));
         Assert.Equal(80 - 2 * 25, bot.getCurrentHealth());
+
+        // from level three it still lays proximity mines, ten of them
+        gun.currentWeapon.setWeaponUpgradeLevel(3);
+        Game.run(1);
+        shoot(1);
+        Assert.Single(Object.FindObjectsOfType<ProximityMineController>());
+        Assert.Equal("Mine Layer: 2 / 10", player.textWeaponAmmo.text);
     }
 
     [Fact]
@@ -196,6 +203,7 @@ public class WeaponTests
         Game.run(1);
         int third = Game.fresh(seen).Length;
         Assert.True(first < second.Length && third < second.Length, first + " " + second.Length + " " + third);
+        Assert.Equal(50 - first - second.Length - third, minigun.getCurrentAmmo());
         Assert.All(second, r => Assert.InRange(r.transform.eulerAngles.y, 70f, 110f));
         Assert.Contains(second, r => Mathf.Abs(r.transform.eulerAngles.y - 90) > 3);
     }

@@ -51,15 +51,18 @@ public class WorldTests
         SpeedPickup speed = pickup<SpeedPickup>("SpeedPickup", 0.1f);
         speed.transform.position = new Vector3(-5, 0.5f, 5);
         Game.run(0.2f);
-        int[] maxHealth = new int[3], maxSpeed = new int[3];
+        player.setCurrentMaxHealth(110);
+        int[] maxHealth = new int[3], barMax = new int[3], maxSpeed = new int[3];
         for (int i = 0; i < 3; i++)
         {
             touch(player, health);
             touch(player, speed);
             maxHealth[i] = player.getCurrentMaxHealth();
+            barMax[i] = (int)player.healthBar.slider.maxValue;
             maxSpeed[i] = player.getUpdatedMaxSpeed();
         }
-        Assert.Equal(new[] { 125, 150, 150 }, maxHealth);
+        Assert.Equal(new[] { 135, 150, 150 }, maxHealth);
+        Assert.Equal(maxHealth, barMax);
         Assert.Equal(new[] { 7, 8, 8 }, maxSpeed);
 
         TemporarySpeedPickup boost = pickup<TemporarySpeedPickup>("TemporarySpeedPickup", 0.1f);
@@ -94,6 +97,7 @@ public class WorldTests
             touch(player, Object.Instantiate(drop, new Vector3(5, 0.5f, 5), Quaternion.identity));
         }
         Assert.Equal(110, player.getCurrentMaxHealth());
+        Assert.Equal(110, player.healthBar.slider.maxValue);
         Assert.Equal(new[] { 1.1f, 1.1f, 0.95f }, new[] { gun.getBulletDamageModifier(), gun.getBulletSpeedModifier(), gun.getTimeBetweenShotsModifier() });
         Assert.Equal(2, gun.currentWeapon.getWeaponUpgradeLevel());
         Assert.False(player.canPlayerBeDamaged());

@@ -58,7 +58,7 @@ public class ObjectSpawner : MonoBehaviour
 		}
 	}
 
-	// used for initial spawn only, ensures that each player will start in a different location
+	// used for initial spawn only, ensures that each player will start in a different location while there are enough
 	private Vector3 getInitialSpawnPointPosition(GameObject[] spawnPoints)
 	{
 		int chosenNumber = Random.Range(0, spawnPoints.Length);
@@ -67,7 +67,7 @@ public class ObjectSpawner : MonoBehaviour
 		{
 			chosenNumbers.Add(chosenNumber);
 		}
-		else
+		else if (chosenNumbers.Count < spawnPoints.Length)
 		{
 			// bug fix for players being initialized with the same RespawnPoints
 			return getInitialSpawnPointPosition(spawnPoints);
@@ -76,18 +76,25 @@ public class ObjectSpawner : MonoBehaviour
 		return spawnPoints[chosenNumber].transform.position;
 	}
 
-	// used for all spawn calls after initial spawn, ensures no one will spawn directly on top of a player/bot
+	// used for all spawn calls after initial spawn, ensures no one will spawn directly on top of a player/bot while a point is free
 	public Vector3 getRespawnPointPosition(GameObject[] spawns)
 	{
 		int chosenNumber = Random.Range(0, spawns.Length);
 		TurretBoundaryController respawnCheck = spawns[chosenNumber].GetComponent<RespawnContainer>().respawnCheck;
 
-		if(respawnCheck.getTargetedBot() || respawnCheck.getTargetedPlayer())
+		if((respawnCheck.getTargetedBot() || respawnCheck.getTargetedPlayer()) && System.Array.Exists(spawns, isRespawnPointFree))
 		{
 			// bug fix for spawning a bot/player on a spawn location that is still active (ie someone is or has been near it recently)
 			return getRespawnPointPosition(spawns);
 		}
 
 		return spawns[chosenNumber].transform.position;
+	}
+
+	// no bot or player is near the point
+	private bool isRespawnPointFree(GameObject spawn)
+	{
+		TurretBoundaryController respawnCheck = spawn.GetComponent<RespawnContainer>().respawnCheck;
+		return !respawnCheck.getTargetedBot() && !respawnCheck.getTargetedPlayer();
 	}
 }

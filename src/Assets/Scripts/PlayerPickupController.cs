@@ -45,7 +45,7 @@ public class PlayerPickupController : MonoBehaviour
 				if (player.getCurrentMaxHealth() + healthUp.healthIncrease <= player.getDefaultMaxHealth() + healthUp.maxHealthIncrease)
 				{
 					player.setCurrentMaxHealth(player.getCurrentMaxHealth() + healthUp.healthIncrease);
-					player.healthBar.setMaxHealth(player.getCurrentMaxHealth() + healthUp.healthIncrease);
+					player.healthBar.setMaxHealth(player.getCurrentMaxHealth());
 					healthUp.setPickupInactiveAndRespawn();
 				} 
 				else 
@@ -54,7 +54,7 @@ public class PlayerPickupController : MonoBehaviour
 					&& player.getCurrentMaxHealth() < (player.getDefaultMaxHealth() + healthUp.maxHealthIncrease))
 					{
 						player.setCurrentMaxHealth(player.getDefaultMaxHealth() + healthUp.maxHealthIncrease);
-						player.healthBar.setHealth(player.getDefaultMaxHealth() + healthUp.maxHealthIncrease);
+						player.healthBar.setMaxHealth(player.getDefaultMaxHealth() + healthUp.maxHealthIncrease);
 						healthUp.setPickupInactiveAndRespawn();
 					}
 				}
@@ -107,7 +107,7 @@ public class PlayerPickupController : MonoBehaviour
 			{
 				print("hello");
 				player.setCurrentMaxHealth(player.getCurrentMaxHealth() + scrapHealth.healthIncrease);
-				player.healthBar.setMaxHealth(player.getCurrentMaxHealth() + scrapHealth.healthIncrease);
+				player.healthBar.setMaxHealth(player.getCurrentMaxHealth());
 				scrapHealth.destroyObject();
 			}
 			else 

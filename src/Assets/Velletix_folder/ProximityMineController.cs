@@ -72,7 +72,7 @@ public class ProximityMineController : BulletController
     {
 
         Transform parentTransform = gameObject.transform;
-        Quaternion deltaRotation = Quaternion.Euler(new Vector3(parentTransform.rotation.x + x, parentTransform.rotation.y + y, parentTransform.rotation.z));
+        Quaternion deltaRotation = Quaternion.Euler(new Vector3(x, y, 0));
         Quaternion rotation = parentTransform.rotation * deltaRotation;
         Vector3 pos = new Vector3(parentTransform.position.x, parentTransform.position.y + 0.5f, parentTransform.position.z);
         MachineGunShotController bul = Instantiate(cluster, pos, rotation) as MachineGunShotController;

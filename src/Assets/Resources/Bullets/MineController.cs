@@ -43,7 +43,7 @@ public class MineController : BulletController
     void createClusterShell(float y)
     {
         Transform gun = this.gameObject.transform;
-        Quaternion localQuaternion = Quaternion.Euler(new Vector3(gun.rotation.x, gun.rotation.y + y, gun.rotation.z));
+        Quaternion localQuaternion = Quaternion.Euler(new Vector3(0, y, 0));
         Quaternion bulletRotation = gun.rotation * localQuaternion;
         Vector3 bulletPosition = new Vector3(gun.position.x, gun.position.y + 0.5f, gun.position.z);
 

@@ -55,7 +55,7 @@ public class MineLayer : Weapon
                         regularMine.setBulletOwnerObject(weaponOwnerObject);
                         break;
 
-                    case 2:
+                    default:
                         ProximityMineController upgradedMine = Instantiate(proxyMine, firePoint.position, Quaternion.identity);
                         upgradedMine.setBulletSpeed(bulletSpeed * bulletSpeedMod);
                         upgradedMine.setBulletDamage(0);

@@ -58,6 +58,8 @@ public class MiniGun : Weapon
                     currentTimeBetweenShots = minimumTimeBetweenShots;
                 }
                 timeToFireNextShot = currentTimeBetweenShots;
+
+                currentAmmoCount--;
             }
         }
         else if (currentTimeBetweenShots < getTimeBetweenShots())

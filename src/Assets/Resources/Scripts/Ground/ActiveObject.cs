@@ -43,7 +43,7 @@ public class ActiveObject : MonoBehaviour
     void createDeathParticle(Vector2 angle)
     {
         Transform death = this.gameObject.transform;
-        Quaternion localQuaternion = Quaternion.Euler(new Vector3(death.rotation.x + angle.x, death.rotation.y + angle.y, death.rotation.z));
+        Quaternion localQuaternion = Quaternion.Euler(new Vector3(angle.x, angle.y, 0));
         Quaternion particleRotation = death.rotation * localQuaternion;
         Vector3 particlePosition = new Vector3(death.position.x, death.position.y + 0.5f, death.position.z);
 
