@@ -14,7 +14,7 @@ public class BottomTeleportController : MonoBehaviour
 	void Start()
 	{
 		cooldown = 1f;
-		currentCooldown = cooldown;;
+		currentCooldown = cooldown;
 		used = false;
 		m = GetComponent<Renderer>().material;
 		originalColor = m.color;

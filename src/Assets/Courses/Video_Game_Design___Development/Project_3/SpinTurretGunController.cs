@@ -6,7 +6,7 @@ public class SpinTurretGunController : MonoBehaviour
     public Transform firePoint;
     void Start()
     {
-        machineGun = machineGun = gameObject.AddComponent(typeof(MachineGun)) as MachineGun;
+        machineGun = gameObject.AddComponent(typeof(MachineGun)) as MachineGun;
         machineGun.setBulletColor(new Color(1.0f, 0.0f, 0.0f));
         machineGun.setTimeBetweenShotsModifier(1.5f);
         machineGun.setWeaponOwner("Spin Turret");
