@@ -75,7 +75,7 @@ public class ProximityMineController : BulletController
         Quaternion deltaRotation = Quaternion.Euler(new Vector3(x, y, 0));
         Quaternion rotation = parentTransform.rotation * deltaRotation;
         Vector3 pos = new Vector3(parentTransform.position.x, parentTransform.position.y + 0.5f, parentTransform.position.z);
-        MachineGunShotController bul = Instantiate(cluster, pos, rotation) as MachineGunShotController;
+        MachineGunShotController bul = Instantiate(cluster, pos, rotation);
         bul.setBulletColor(new Color(1.0f, 0, 0));
         bul.setBulletSpeed(clusterSpeed);
         bul.setBulletDamage(clusterDamage);

@@ -70,8 +70,7 @@ public class PushBackShotController : MonoBehaviour
         {
             BotController bot = other.GetComponent<BotController>();
 
-            int damage =  (int)Mathf.Round((float)(bot.getCurrentHealth() - 1));
-            bot.setCurrentHealth(damage);
+            bot.setCurrentHealth(bot.getCurrentHealth() - 1);
             bot.setLastDamagedBy(bulletOwner);
         }
     }

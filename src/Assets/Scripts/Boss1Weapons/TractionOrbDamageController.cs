@@ -9,7 +9,7 @@ public class TractionOrbDamageController : MonoBehaviour
         {
             PlayerController player = other.GetComponent<PlayerController>();
 
-            player.setCurrentHealth((int) Mathf.Round(player.getCurrentHealth() - 5));
+            player.setCurrentHealth(player.getCurrentHealth() - 5);
 
         }
 
@@ -17,7 +17,7 @@ public class TractionOrbDamageController : MonoBehaviour
         {
             BotController playerBot = other.GetComponent<BotController>();
 
-            playerBot.setCurrentHealth((int)Mathf.Round(playerBot.getCurrentHealth() - 5));
+            playerBot.setCurrentHealth(playerBot.getCurrentHealth() - 5);
         }
     }
 }

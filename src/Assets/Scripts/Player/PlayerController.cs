@@ -177,7 +177,7 @@ public class PlayerController : ActiveObject
 
         timeBetweenShotsMod = 1f;
 
-        healthBar.setMaxHealth((int)defaultMaxHealh);
+        healthBar.setMaxHealth(defaultMaxHealh);
         boostBar.setMaxValue(totalBoost);
 
         //GROUND CONTROL VARIABLES

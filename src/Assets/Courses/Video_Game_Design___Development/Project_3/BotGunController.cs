@@ -52,7 +52,7 @@ public class BotGunController : MonoBehaviour
         shotgun.setWeaponUpgradeLevel(2);
         railgun.setWeaponUpgradeLevel(1);
 
-        weaponNameText.text = activeWeapon.getWeaponName().ToString();
+        weaponNameText.text = activeWeapon.getWeaponName();
     }
 
     // Update is called once per frame

@@ -29,7 +29,7 @@ public class TurretGunController : MonoBehaviour
 
         weapon = weapons[Random.Range(0, 4)];
         weapon.setBulletColor(new Color(1.0f, 0, 0));
-        weaponName.text = weapon.getWeaponName().ToString();
+        weaponName.text = weapon.getWeaponName();
         weapon.setWeaponOwner("Turret");
         weapon.setWeaponOwnerObject(gameObject);
 

@@ -70,7 +70,7 @@ public class laserWallController : MonoBehaviour
                 PlayerController player = other.GetComponent<PlayerController>();
                 if (player.canPlayerBeDamaged())
                 {
-                    player.setCurrentHealth((int)Mathf.Round(player.getCurrentHealth() - 2));
+                    player.setCurrentHealth(player.getCurrentHealth() - 2);
                     player.setLastDamagedBy("Laser Wall");
                 }
             }

@@ -48,7 +48,7 @@ public class ActiveObject : MonoBehaviour
         Vector3 particlePosition = new Vector3(death.position.x, death.position.y + 0.5f, death.position.z);
 
         GenericParticle currentDeathParticle = Instantiate(deathParticle, particlePosition, particleRotation);
-        currentDeathParticle.setSpeed((float)explosionParticleSpeed);
+        currentDeathParticle.setSpeed(explosionParticleSpeed);
         currentDeathParticle.setLifetime(10);
     }
 
