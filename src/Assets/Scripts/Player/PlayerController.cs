@@ -38,7 +38,7 @@ public class PlayerController : ActiveObject
     public float timeBetweenShotsMod;
 
     //RESPAWNING VARIABLES
-    private float repsawnActionDelayTimer;
+    private float respawnActionDelayTimer;
     private float defaultMoveDelay;
     private float totalInvincibilityFrameDuration;
 
@@ -158,7 +158,7 @@ public class PlayerController : ActiveObject
 
         //RESPAWNING VARIABLES
         defaultMoveDelay = 0.05f;
-        repsawnActionDelayTimer = defaultMoveDelay;
+        respawnActionDelayTimer = defaultMoveDelay;
         totalInvincibilityFrameDuration = 0.5f;
 
         respawnMoveDelay = true;
@@ -167,8 +167,8 @@ public class PlayerController : ActiveObject
         this.respawnTime = 2f;
 
         //HEALTH VARIABLES
-        this.defaultMaxHealh = 100;
-        this.currentMaxHealth = this.defaultMaxHealh;
+        this.defaultMaxHealth = 100;
+        this.currentMaxHealth = this.defaultMaxHealth;
         this.currentHealth = this.currentMaxHealth;
 
         //PROJECTILE VARIABLES
@@ -177,7 +177,7 @@ public class PlayerController : ActiveObject
 
         timeBetweenShotsMod = 1f;
 
-        healthBar.setMaxHealth(defaultMaxHealh);
+        healthBar.setMaxHealth(defaultMaxHealth);
         boostBar.setMaxValue(totalBoost);
 
         //GROUND CONTROL VARIABLES
@@ -245,30 +245,30 @@ public class PlayerController : ActiveObject
         if (respawnMoveDelay)
         {
             //Decides whether the move delay has ended
-            if (repsawnActionDelayTimer > 0)
+            if (respawnActionDelayTimer > 0)
             {
-                this.repsawnActionDelayTimer -= Time.deltaTime;
+                this.respawnActionDelayTimer -= Time.deltaTime;
             }
             else
             {
                 respawnMoveDelay = false;
-                repsawnActionDelayTimer = defaultMoveDelay;
+                respawnActionDelayTimer = defaultMoveDelay;
                 hasJustSpawned = true;
             }
         }
         else if (hasJustSpawned)
         {
             //Keeps track of total invounerability frames after spawning
-            if (repsawnActionDelayTimer > 0 - (this.totalInvincibilityFrameDuration - defaultMoveDelay))
+            if (respawnActionDelayTimer > 0 - (this.totalInvincibilityFrameDuration - defaultMoveDelay))
             {
                 this.canBeDamaged = false;
-                this.repsawnActionDelayTimer -= Time.deltaTime;
+                this.respawnActionDelayTimer -= Time.deltaTime;
             }
             else
             {
                 this.hasJustSpawned = false;
                 this.canBeDamaged = true;
-                repsawnActionDelayTimer = defaultMoveDelay;
+                respawnActionDelayTimer = defaultMoveDelay;
             }
         }
 

@@ -37,8 +37,8 @@ public class BotController : ActiveObject
         timeBetweenShots = gameController.loader.timeBetweenShots;
         weaponUpgrade = gameController.loader.weaponUpgrade;
 
-        defaultMaxHealh = botHealth;
-        currentHealth = defaultMaxHealh;
+        defaultMaxHealth = botHealth;
+        currentHealth = defaultMaxHealth;
         respawnTime = botRespawnTime;
         healthBar.setMaxHealth(currentMaxHealth);
         seekingTeleporter = false;
@@ -48,7 +48,7 @@ public class BotController : ActiveObject
     // Update is called once per frame
     void Update()
     {
-        healthBar.setMaxHealth(defaultMaxHealh);
+        healthBar.setMaxHealth(defaultMaxHealth);
         healthBar.setHealth(currentHealth);
         // If a player exists
         playerObj = GameObject.FindGameObjectWithTag("Player");

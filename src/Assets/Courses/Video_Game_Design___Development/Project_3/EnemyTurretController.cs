@@ -15,11 +15,11 @@ public class EnemyTurretController : ActiveObject
     {
         scrap = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>().loader.scrapHealth;
 
-        defaultMaxHealh = 100;
-        currentHealth = defaultMaxHealh;
+        defaultMaxHealth = 100;
+        currentHealth = defaultMaxHealth;
         respawnTime = 10;
         respawning = true;
-        healthBar.setMaxHealth(defaultMaxHealh);
+        healthBar.setMaxHealth(defaultMaxHealth);
     }
 
     void Update()

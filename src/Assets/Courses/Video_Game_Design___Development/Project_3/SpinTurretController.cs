@@ -16,10 +16,10 @@ public class SpinTurretController : ActiveObject
     {
         invincibility = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>().loader.invincibility;
 
-        defaultMaxHealh = 100;
-        currentHealth = defaultMaxHealh;
+        defaultMaxHealth = 100;
+        currentHealth = defaultMaxHealth;
         respawnTime = 5;
-        healthBar.setMaxHealth(defaultMaxHealh);
+        healthBar.setMaxHealth(defaultMaxHealth);
         respawning = true;
     }
 

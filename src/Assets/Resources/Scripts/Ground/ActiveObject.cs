@@ -7,7 +7,7 @@ public class ActiveObject : MonoBehaviour
 
     protected int currentHealth;
     protected int currentMaxHealth;
-    protected int defaultMaxHealh;
+    protected int defaultMaxHealth;
     protected bool isAlive;
 
     public GenericParticle deathParticle;
@@ -64,7 +64,7 @@ public class ActiveObject : MonoBehaviour
 
     public int getDefaultMaxHealth()
     {
-        return this.defaultMaxHealh;
+        return this.defaultMaxHealth;
     }
 
     public int getCurrentMaxHealth()

@@ -5,8 +5,8 @@ public class BreakableWallController : ActiveObject
     // Start is called before the first frame update
     void Start()
     {
-        defaultMaxHealh = 100;
-        currentHealth = defaultMaxHealh;
+        defaultMaxHealth = 100;
+        currentHealth = defaultMaxHealth;
         respawnTime = 6f;
     }
 
