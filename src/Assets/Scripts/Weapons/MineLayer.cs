@@ -61,7 +61,7 @@ public class MineLayer : Weapon
                         upgradedMine.setBulletDamage(0);
                         upgradedMine.setBulletColor(bulletColor);
                         upgradedMine.setBulletCollision(false);
-                        upgradedMine.setClusterDamage(10 * bulletDamageMod);
+                        upgradedMine.setClusterDamage(bulletDamage * bulletDamageMod);
                         upgradedMine.setBulletOwner(weaponOwner);
                         upgradedMine.setBulletOwnerObject(weaponOwnerObject);
                         break;

@@ -60,7 +60,7 @@ public class BotController : ActiveObject
             {
                 seekingTeleporter = false;
                 agent.enabled = true;
-                agent.stoppingDistance = 3;
+                agent.stoppingDistance = stoppingDistance;
                 agent.SetDestination(player.transform.position);
             }
 
