@@ -42,10 +42,10 @@ public class MineController : BulletController
 
     void createClusterShell(float y)
     {
-        Transform gun = this.gameObject.transform;
+        Transform mine = this.gameObject.transform;
         Quaternion localQuaternion = Quaternion.Euler(new Vector3(0, y, 0));
-        Quaternion bulletRotation = gun.rotation * localQuaternion;
-        Vector3 bulletPosition = new Vector3(gun.position.x, gun.position.y + 0.5f, gun.position.z);
+        Quaternion bulletRotation = mine.rotation * localQuaternion;
+        Vector3 bulletPosition = new Vector3(mine.position.x, mine.position.y + 0.5f, mine.position.z);
 
         MachineGunShotController currentBullet = Instantiate(cluster, bulletPosition, bulletRotation);
         currentBullet.setBulletSpeed(getBulletSpeed());
