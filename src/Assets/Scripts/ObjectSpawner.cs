@@ -80,9 +80,8 @@ public class ObjectSpawner : MonoBehaviour
 	public Vector3 getRespawnPointPosition(GameObject[] spawns)
 	{
 		int chosenNumber = Random.Range(0, spawns.Length);
-		TurretBoundaryController respawnCheck = spawns[chosenNumber].GetComponent<RespawnContainer>().respawnCheck;
 
-		if((respawnCheck.getTargetedBot() || respawnCheck.getTargetedPlayer()) && System.Array.Exists(spawns, isRespawnPointFree))
+		if(!isRespawnPointFree(spawns[chosenNumber]) && System.Array.Exists(spawns, isRespawnPointFree))
 		{
 			// bug fix for spawning a bot/player on a spawn location that is still active (ie someone is or has been near it recently)
 			return getRespawnPointPosition(spawns);
